@@ -40,6 +40,18 @@ namespace EvreBex.API
 		private static ResultDelegate serversave_result = null;
 		private static BoolParamDelegate serversave_exist = null;
 
+		//! Sets the handler that gets the saved data of the profile that becomes active.
+		public static void SetLoadCallback(LoadDelegate cb)
+		{
+			on_load = cb;
+		}
+
+		//! Sets the handler that gives the data to keep for the profile being left.
+		public static void SetSaveCallback(SaveDelegate cb)
+		{
+			on_save = cb;
+		}
+
 
 	    internal static void ProfileRegisterFriendListCallBack(SocialNetwork.FriendListCallback callback)
 	    {

@@ -112,6 +112,12 @@ namespace EvreBex.API
             on_get_scores = cb;
         }
 
+        //!Registers a callback for receiving the rank after submitting
+        public static void RegisterSubmitScoreCallBack(SubmitScoreCallBack cb)
+        {
+            on_submit_scores = cb;
+        }
+
         //!Submits a player's score to the server
         /*!
             \param tableid : Leaderboard number

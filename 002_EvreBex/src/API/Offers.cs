@@ -1,0 +1,9 @@
+using System;
+
+namespace EvreBex.API
+{
+	public static class Offers
+	{
+		internal delegate void GetOffersInternalCallbackDelegate(IntPtr offers, int count);
+	}
+}

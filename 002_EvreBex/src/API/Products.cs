@@ -1,0 +1,9 @@
+using System;
+
+namespace EvreBex.API
+{
+	public static class Products
+	{
+		internal delegate void ProductsInfoDelegateInternal(IntPtr products, int count);
+	}
+}
