@@ -84,9 +84,10 @@ namespace UnityEngine
             Frame();
         }
 
+        /// <summary>The active object of that name drawn last, so on top of the others.</summary>
         private static GameObject Find(string name)
         {
-            return roots.ToList().SelectMany(Tree).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return roots.ToList().SelectMany(Tree).LastOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
         private static IEnumerable<GameObject> Tree(GameObject go)
