@@ -121,8 +121,9 @@ public static class GameStart
         Set(menu, "buttonOk", Button(root, "buttonOk"), "tutorialQuest", tutorial, "questPanels", Enumerable.Range(1, 3).Select(i =>
         {
             var panel = Node("questPanel" + i, root).AddComponent<QuestPanel>();
-            Set(panel, "description", Text(panel.gameObject, "description", ""), "progress", Text(panel.gameObject, "progress", ""),
-                "claimButton", Button(panel.gameObject, "claimButton"));
+            Button claim = Button(panel.gameObject, "claimButton");
+            claim.gameObject.SetActive(false);
+            Set(panel, "description", Text(panel.gameObject, "description", ""), "progress", Text(panel.gameObject, "progress", ""), "claimButton", claim);
             return panel;
         }).ToArray());
         return menu;

@@ -79,9 +79,15 @@ namespace DeadShell.BusinessLogic
             private set { PlayerPrefs.SetInt("EnergyManager.energy", value); }
         }
 
+        /// <summary>
+        /// Endless energy spends none.
+        /// </summary>
         public void DecreaseEnergy()
         {
-            Energy--;
+            if (!PlayerProfile.EndlessEnergy)
+            {
+                Energy--;
+            }
         }
     }
 }

@@ -57,11 +57,11 @@ namespace DeadShell.BusinessLogic
         }
 
         /// <summary>
-        /// An unfinished quest gives nothing.
+        /// An unfinished or already claimed quest gives nothing.
         /// </summary>
         public void GainRewardForQuest(Quest quest)
         {
-            if (!quest.IsFinished)
+            if (!ActualQuests.Contains(quest) || !quest.IsFinished)
             {
                 return;
             }
