@@ -27,7 +27,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
     }
 
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         /// <summary>The int form leaves out its upper bound.</summary>
         public static int Range(int min, int max) { return min < max ? random.Next(min, max) : min; }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
