@@ -28,6 +28,9 @@ namespace EvreBex.API
         /// </summary>
         private static ServerArticlesInitCallBack SACB = null;
 
+        // The channel of the last Init that passed the guard; the calls below act on it.
+        private static int channel = 0;
+
         [AOT.MonoPInvokeCallback(typeof(ServerArticlesInitCallBack))]
         private static void InitCallBack(int chanel, int newQty)
         {
@@ -46,6 +49,7 @@ namespace EvreBex.API
                 return;
                 
             SACB = init_callback;
+            channel = chanel;
             Articles.ServerArticlesInit(chanel, InitCallBack);
         }
 
@@ -65,8 +69,7 @@ namespace EvreBex.API
 			if (!Core.Initialized() )
 				return;
 
-			// Every call below uses channel 0, whatever channel Init was given.
-			Articles.ServerArticlesShowButton(0,  x, y, (int)anchor);
+			Articles.ServerArticlesShowButton(channel,  x, y, (int)anchor);
         }
 
         //Спрятать кнопку
@@ -75,37 +78,37 @@ namespace EvreBex.API
             if (Application.isEditor || !Core.Initialized() )
                 return;
                 
-            Articles.ServerArticlesHideButton(0);
+            Articles.ServerArticlesHideButton(channel);
         }
 
         //Получить количество новостей
         public static int GetQuantity(bool total)
         {
-            return Articles.ServerArticlesGetQuantity(0, total);
+            return Articles.ServerArticlesGetQuantity(channel, total);
         }
         
         //Показать статьи
         public static void Show()
         {
-            Articles.ServerArticleShow(0);
+            Articles.ServerArticleShow(channel);
         }
 
         //Скрыть статью
         public static void Hide()
         {
-            Articles.ServerArticleHide(0);
+            Articles.ServerArticleHide(channel);
         }
 
         //Показаны ли статьи
         public static bool IsShown()
         {
-            return Articles.IsArticlesShown(0);
+            return Articles.IsArticlesShown(channel);
         }
         
         //Проверка есть ли новости для показа
         public static bool IsSupported()
         {
-	        return Articles.ServerArticlesIsSupported(0);	
+	        return Articles.ServerArticlesIsSupported(channel);	
         }
     }
 }
