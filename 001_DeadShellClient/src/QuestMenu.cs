@@ -1,3 +1,4 @@
+using DeadShell.BusinessLogic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,7 +34,7 @@ namespace DeadShell.Client
             }
             // Panels are filled in ActualQuests order, one panel per quest.
             int i = 0;
-            foreach (global::DeadShell.BusinessLogic.Quest q in BusinessLogic.Quests.Instance.ActualQuests)
+            foreach (Quest q in Quests.Instance.ActualQuests)
             {
                 questPanels[i++].Init(q);
             }
@@ -52,12 +53,12 @@ namespace DeadShell.Client
             menuManager.CloseMenu<QuestMenu>();
         }
 
-        private void OnRewardGained(global::DeadShell.BusinessLogic.Quest quest)
+        private void OnRewardGained(Quest quest)
         {
             // All panels are refilled after the claim so they match the list as it now stands.
-            BusinessLogic.Quests.Instance.GainRewardForQuest(quest);
+            Quests.Instance.GainRewardForQuest(quest);
             int i = 0;
-            foreach (global::DeadShell.BusinessLogic.Quest q in BusinessLogic.Quests.Instance.ActualQuests)
+            foreach (Quest q in Quests.Instance.ActualQuests)
             {
                 questPanels[i++].Init(q);
             }
