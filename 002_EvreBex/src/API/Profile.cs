@@ -11,7 +11,7 @@ using UnityEngine;
 using EvreBex.Tools;
 
 using Convert = EvreBex.Tools.Convert;
-using MyProfile = EvreBex.Extern.Profile;
+using ProfileExtern = EvreBex.Extern.Profile;
 
 
 
@@ -58,7 +58,7 @@ namespace EvreBex.API
 		    if (!Native.Available())
 			    return;
 
-		    MyProfile.nativeRegisterFriendListCallBack(callback);
+		    ProfileExtern.nativeRegisterFriendListCallBack(callback);
 	    }
 
 		//----------------------------------------------Load/Save external
@@ -70,7 +70,7 @@ namespace EvreBex.API
 			if (!Native.Available())
 				return;
 
-			MyProfile.nativeProfileRegisterLoadCallback(LoadCallback);
+			ProfileExtern.nativeProfileRegisterLoadCallback(LoadCallback);
 		}
 
 		[AOT.MonoPInvokeCallback(typeof(LoadInternalDelegate))]
@@ -102,7 +102,7 @@ namespace EvreBex.API
 			if (!Native.Available())
 				return;
 
-			MyProfile.nativeProfileRegisterSaveCallback(SaveCallback);
+			ProfileExtern.nativeProfileRegisterSaveCallback(SaveCallback);
 		}
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace EvreBex.API
 			if (!Native.Available())
 				return;
 
-			MyProfile.nativeProfieRegisterLoadFromServerCallback(LoadFromServerCallback);
+			ProfileExtern.nativeProfieRegisterLoadFromServerCallback(LoadFromServerCallback);
 		}
 		
 		internal static void SetInternalSaveToServerCB()
@@ -143,7 +143,7 @@ namespace EvreBex.API
 			if (!Native.Available())
 				return;
 
-			MyProfile.nativeRegisterSaveToServerCB(SaveToServerCallback);
+			ProfileExtern.nativeRegisterSaveToServerCB(SaveToServerCallback);
 		}
 		[AOT.MonoPInvokeCallback(typeof(LoadInternalDelegate))]
 		internal static void LoadFromServerCallback(IntPtr ptr, int size)
@@ -179,7 +179,7 @@ namespace EvreBex.API
 
 		internal static void SetInternalServerSaveExistsCB()
 		{
-			MyProfile.nativeSetServerSaveExistsCB(InternalSaveExistsCB);
+			ProfileExtern.nativeSetServerSaveExistsCB(InternalSaveExistsCB);
 		}
 
 		[AOT.MonoPInvokeCallback(typeof(BoolParamDelegate))]
@@ -198,8 +198,8 @@ namespace EvreBex.API
 		/// </summary>
 		internal static void SetServerSaveDataExchangeCBs()
 		{
-			MyProfile.nativeSetSaveToServerResult(internalSaveToServerResultCB);
-			MyProfile.nativeSetLoadFromServerResult(internalLoadFromServerResultCB);
+			ProfileExtern.nativeSetSaveToServerResult(internalSaveToServerResultCB);
+			ProfileExtern.nativeSetLoadFromServerResult(internalLoadFromServerResultCB);
 		}
 
 		[AOT.MonoPInvokeCallback(typeof(ResultDelegate))]
@@ -235,7 +235,7 @@ namespace EvreBex.API
             // fail.
             if (Native.Available() == false)
                 return -2;
-            else if (EvreBex.API.Core.Initialized() == false)
+            else if (Core.Initialized() == false)
             {
                 Debug.LogError(LOGGER_PREFIX + "createProfile : is need to init Core RENSAFEN before.");
                 return -3;
@@ -249,7 +249,7 @@ namespace EvreBex.API
 
             IntPtr ptr = Convert.StringToPtr(name);
 
-            int result = MyProfile.nativeProfileNewProfile(ptr);
+            int result = ProfileExtern.nativeProfileNewProfile(ptr);
 
             // The string buffer is freed as soon as the native call returns, so it is valid only
             // for the length of that call.
@@ -268,7 +268,7 @@ namespace EvreBex.API
             if (Native.Available() == false)
                 return;
 
-			MyProfile.nativeActiveProfileGetInfo((int)network_number);
+			ProfileExtern.nativeActiveProfileGetInfo((int)network_number);
         }
 
 		//! Used to check if the player is already registered
@@ -283,7 +283,7 @@ namespace EvreBex.API
             // unavailable.
             if (Native.Available() == false)
                 return false;
-            else if (EvreBex.API.Core.Initialized() == false)
+            else if (Core.Initialized() == false)
             {
                 Debug.LogWarning(LOGGER_PREFIX + "profileNameExists : is need to init Core RENSAFEN before.");
                 return false;
@@ -291,7 +291,7 @@ namespace EvreBex.API
 
             IntPtr ptr = Convert.StringToPtr(name);
 
-            bool result = MyProfile.nativeProfileNameExists(ptr);
+            bool result = ProfileExtern.nativeProfileNameExists(ptr);
 
             Marshal.FreeHGlobal(ptr);
 
@@ -306,7 +306,7 @@ namespace EvreBex.API
 	    public static bool Activate(int index)
         {
             if (Native.Available())
-                return MyProfile.nativeProfileActivateProfile(index);
+                return ProfileExtern.nativeProfileActivateProfile(index);
 			else
 			    return false;
         }
@@ -325,7 +325,7 @@ namespace EvreBex.API
 
             IntPtr ptr = Convert.StringToPtr(name);
 
-            int result = MyProfile.nativeProfileGetIndexByName(ptr);
+            int result = ProfileExtern.nativeProfileGetIndexByName(ptr);
 
             Marshal.FreeHGlobal(ptr);
 
@@ -343,7 +343,7 @@ namespace EvreBex.API
             if (Native.Available() == false)
                 return "";
 
-            return Convert.PtrToString(MyProfile.nativeProfileGetNameByIndex(index), true);
+            return Convert.PtrToString(ProfileExtern.nativeProfileGetNameByIndex(index), true);
         }
 
 		//! Renames the currently activated player
@@ -354,7 +354,7 @@ namespace EvreBex.API
 
             IntPtr ptr = Convert.StringToPtr(new_name);
 
-            bool result = MyProfile.nativeProfileRenameActiveProfile(ptr);
+            bool result = ProfileExtern.nativeProfileRenameActiveProfile(ptr);
 
             Marshal.FreeHGlobal(ptr);
 
@@ -370,7 +370,7 @@ namespace EvreBex.API
             // -1 is returned without the native library, the same value the native side uses for
             // errors.
             if (Native.Available())
-                return MyProfile.nativeProfileActivatePrev();
+                return ProfileExtern.nativeProfileActivatePrev();
 			else
 			    return -1;
         }
@@ -382,7 +382,7 @@ namespace EvreBex.API
 	    public static int ActivateNext()
         {
             if (Native.Available())
-                return MyProfile.nativeProfileActivateNext();
+                return ProfileExtern.nativeProfileActivateNext();
 			else
 			    return -1;
         }
@@ -394,7 +394,7 @@ namespace EvreBex.API
         public static int GetQuantity()
         {
             if (Native.Available())
-                return MyProfile.nativeProfileGetProfileQty();
+                return ProfileExtern.nativeProfileGetProfileQty();
 			else
 			    return -1;
         }
@@ -406,7 +406,7 @@ namespace EvreBex.API
 	    public static int GetActiveProfileIndex()
         {
             if (Native.Available())
-                return MyProfile.nativeProfileGetActiveProfileIndex();
+                return ProfileExtern.nativeProfileGetActiveProfileIndex();
 			else
 			    return -1;
         }
@@ -419,7 +419,7 @@ namespace EvreBex.API
         {
             // -1 without the native library matches the "no profiles left" result.
             if (Native.Available())
-                return MyProfile.nativeProfileDeleteActiveProfile();
+                return ProfileExtern.nativeProfileDeleteActiveProfile();
 			else
 			    return -1;
         }
