@@ -26,7 +26,7 @@ namespace EvreBex.API
         /// Overwritten by every Init that passes the guard. Passing null leaves InitCallBack with
         /// nothing to forward.
         /// </summary>
-        private static ServerArticlesInitCallBack SACB = null;
+        private static ServerArticlesInitCallBack on_init = null;
 
         // The channel of the last Init that passed the guard; the calls below act on it.
         private static int channel = 0;
@@ -35,8 +35,8 @@ namespace EvreBex.API
         private static void InitCallBack(int chanel, int newQty)
         {
             Debug.Log("Serverr ticles Callback");
-            if (SACB != null)
-                SACB(chanel, newQty);
+            if (on_init != null)
+                on_init(chanel, newQty);
         }
 
         //Инициализация сервисв новостей. Вызывать до ShowButton.
@@ -48,7 +48,7 @@ namespace EvreBex.API
             if (Application.isEditor || !Core.Initialized() )
                 return;
                 
-            SACB = init_callback;
+            on_init = init_callback;
             channel = chanel;
             Articles.ServerArticlesInit(chanel, InitCallBack);
         }
