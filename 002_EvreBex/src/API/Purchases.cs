@@ -59,17 +59,15 @@ namespace EvreBex.API
 	            // same loop, so index i of one always pairs with index i of the other.
 	            if (AdditionalData != null)
 	            {
-		            String[] keysArray = new String[AdditionalData.Count];
-		            IntPtr[] convertedKeysArray = new IntPtr[keysArray.Length];
+		            IntPtr[] convertedKeysArray = new IntPtr[AdditionalData.Count];
 		            GCHandle keysPinned;
-		            String[] valsArray = new String[AdditionalData.Count];
-		            IntPtr[] convertedValsArray = new IntPtr[valsArray.Length];
+		            IntPtr[] convertedValsArray = new IntPtr[AdditionalData.Count];
 		            GCHandle valsPinned;
 		            int count = 0;
-		            foreach (var key in AdditionalData)
+		            foreach (var pair in AdditionalData)
 		            {
-			            convertedKeysArray[count] = Marshal.StringToHGlobalAnsi(key.Key);
-			            convertedValsArray[count] = Marshal.StringToHGlobalAnsi(key.Value);
+			            convertedKeysArray[count] = Marshal.StringToHGlobalAnsi(pair.Key);
+			            convertedValsArray[count] = Marshal.StringToHGlobalAnsi(pair.Value);
 			            count++;
 		            }
 
