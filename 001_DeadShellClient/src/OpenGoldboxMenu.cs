@@ -209,7 +209,7 @@ namespace DeadShell.Client
             shine.gameObject.SetActive(true);
             shine.color = new Color(1, 1, 1, 0);
             shine.DOFade(1, 0.9f);
-            shine.transform.localRotation = new Quaternion(0, 0, 0, 1);
+            shine.transform.localRotation = Quaternion.identity;
             // This loops forever and is only stopped by the Kill at the end of this coroutine.
             Tweener rotateTweener = shine.transform.DOLocalRotate(new Vector3(0, 0, 180f), 3.8f, RotateMode.Fast).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
             yield return new WaitForSeconds(0.3f);

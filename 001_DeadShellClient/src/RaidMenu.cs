@@ -121,8 +121,8 @@ namespace DeadShell.Client
             backButton.gameObject.SetActive(false);
 
             isSlotsActive = true;
-            levelFade.color = new Color(1, 1, 1, 1);
-            windowBackground.color = new Color(1, 1, 1, 1);
+            levelFade.color = Color.white;
+            windowBackground.color = Color.white;
             lastMonsters.Clear();
             for (int i = 0; i < slots.Count; i++)
             {

@@ -16,7 +16,7 @@ namespace DeadShell.Client
             GetComponent<Button>().onClick.AddListener(() =>
             {
                 gameObject.SetActive(false);
-                goToUnscale.transform.localScale = new Vector3(1, 1, 1);
+                goToUnscale.transform.localScale = Vector3.one;
             });
         }
 

@@ -171,7 +171,7 @@ namespace UnityEngine
         [field: SerializeField]
         public Vector3 localScale { get; set; } = Vector3.one;
         [field: SerializeField]
-        public Quaternion localRotation { get; set; } = new Quaternion(0, 0, 0, 1);
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {

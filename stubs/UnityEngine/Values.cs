@@ -33,6 +33,8 @@ namespace UnityEngine
 
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
+        public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+
         /// <summary>Rotation by Euler angles in degrees, applied z, then x, then y, as the engine does.</summary>
         public static Quaternion Euler(Vector3 e)
         {
