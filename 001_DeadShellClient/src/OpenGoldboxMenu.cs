@@ -323,12 +323,12 @@ namespace DeadShell.Client
         /// </summary>
         private Card GetRandomCard(Card.Rarity requriedRarity)
         {
-            CardInfo i = Cards.Instance.GetRandomCard(requriedRarity == Card.Rarity.Rare);
+            CardInfo info = Cards.Instance.GetRandomCard(requriedRarity == Card.Rarity.Rare);
             Card c = cardObjectPool.Get().GetComponent<Card>();
             c.CardRarity = requriedRarity;
-            if (i.Type == "mercenarie")
+            if (info.Type == "mercenarie")
             {
-                Mercenarie.MercType type = (Mercenarie.MercType)Enum.Parse(typeof(Mercenarie.MercType), i.Id);
+                Mercenarie.MercType type = (Mercenarie.MercType)Enum.Parse(typeof(Mercenarie.MercType), info.Id);
                 Mercenarie m = Mercenaries.Instance.GetAll().First(x => x.Type == type);
                 // A locked mercenary is unlocked. One already owned is levelled up instead, and
                 // the card is flagged to show that.
@@ -343,23 +343,23 @@ namespace DeadShell.Client
                     c.Init(m, true);
                 }
             }
-            if (i.Type == "location")
+            if (info.Type == "location")
             {
-                int id = Convert.ToInt32(i.Id);
+                int id = Convert.ToInt32(info.Id);
                 Location l = Locations.Instance.GetAll().First((x) => x.Id == id);
                 c.Init(l);
                 Locations.Instance.Unlock(l.Id);
             }
-            if (i.Type == "monster")
+            if (info.Type == "monster")
             {
-                Monster.MnType type = (Monster.MnType)Enum.Parse(typeof(Monster.MnType), i.Id);
+                Monster.MnType type = (Monster.MnType)Enum.Parse(typeof(Monster.MnType), info.Id);
                 Monster m = Monsters.Instance.GetAll().First((x) => x.Type == type);
                 c.Init(m);
                 Monsters.Instance.Unlock(m.Type);
             }
-            if (i.Type == "item")
+            if (info.Type == "item")
             {
-                IngameItem.ItType type = (IngameItem.ItType)Enum.Parse(typeof(IngameItem.ItType), i.Id);
+                IngameItem.ItType type = (IngameItem.ItType)Enum.Parse(typeof(IngameItem.ItType), info.Id);
                 IngameItem item = Items.Instance.GetAll().First((x) => x.Type == type);
                 c.Init(item);
                 // Only ammo items add anything to the inventory from here.
@@ -368,9 +368,9 @@ namespace DeadShell.Client
                     GlobalInventory.Instance.AddAmmo(item.GetAmmoType(), Items.Instance.GetAmmoValue(item.Type));
                 }
             }
-            if (i.Type == "weapon")
+            if (info.Type == "weapon")
             {
-                Weapon.WpType type = (Weapon.WpType)Enum.Parse(typeof(Weapon.WpType), i.Id);
+                Weapon.WpType type = (Weapon.WpType)Enum.Parse(typeof(Weapon.WpType), info.Id);
                 Weapon weapon = Weapons.Instance.GetAll().First((x) => x.Type == type);
                 c.Init(weapon, null);
                 GlobalInventory.Instance.AddWeapon(weapon.Type);
@@ -380,10 +380,10 @@ namespace DeadShell.Client
                     GlobalInventory.Instance.AddAmmo(weapon.AmmoType, weapon.AmmoCapacity);
                 }
             }
-            if (i.Type == "credits")
+            if (info.Type == "credits")
             {
                 // For credit cards the Id is the amount added.
-                int val = Convert.ToInt32(i.Id);
+                int val = Convert.ToInt32(info.Id);
                 c.Init(val);
                 Credits.Instance.Value += val;
             }
